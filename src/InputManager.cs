@@ -189,7 +189,7 @@ public class InputManager : MonoBehaviour
             // listener is locked.
             if (Physics.Raycast(ray, out hit, 500) && hit.collider.tag == "exit")
             {
-                Application.LoadLevel("mainmenu");
+                Application.LoadLevel("Menu");
             }
         }
 

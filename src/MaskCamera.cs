@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Assets._Scripts.All;
 
 /// <summary>
 /// Dust is erased by drawing the eraser material into a Width by Height (150 by 60) area in

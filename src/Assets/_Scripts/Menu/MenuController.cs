@@ -85,6 +85,10 @@ namespace Assets._Scripts.Menu
             });
 
             PurchaseButton.OnClick += () => { BillingManager.Instance.Purchase("admob"); };
+            Interface.PlayButton.OnClick += PlayButton_Click;
+            Interface.ExitButton.OnClick += ExitButton_Click;
+            Interface.RateButton.OnClick += RateButton_Click;
+            Interface.SiteButton.OnClick += SiteButton_Click;
 
             // Hidden when ads are already disabled, so ad removal cannot be bought twice.
             if (AdmobManager.Instance.isAdvertsDisabled)

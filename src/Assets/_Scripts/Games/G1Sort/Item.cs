@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Assets._Scripts.All.Abstract.Interfaces;
-using Assets._Scripts.All.Singleton;
 using Assets._Scripts.All.Sound;
 using Assets._Scripts.All.Sounds;
 using UnityEngine;

@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
+using Effect = Assets._Scripts.All.Sound.Effect;
 
 namespace Assets._Scripts.Games.G1Sort
 {
@@ -56,9 +57,8 @@ namespace Assets._Scripts.Games.G1Sort
                         item.gameObject.GetComponent<SpriteRenderer>().enabled = false;
                         item.gameObject.GetComponent<BoxCollider>().enabled = false;
 
-                        // Win fires when IsAllInBag is false, so the win check depends on how
-                        // ItemSelector defines that property.
-                        if (!Interface.ItemSelector.IsAllInBag)
+                        // Win fires once every item is in a bag.
+                        if (Interface.ItemSelector.IsAllInBag)
                             Win();
                     }
                 };

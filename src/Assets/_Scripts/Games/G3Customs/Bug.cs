@@ -1,9 +1,8 @@
 using System.Collections;
 using Assets._Scripts.All;
-using Assets._Scripts.All.Service;
-using Assets._Scripts.All.Singleton;
 using Assets._Scripts.All.Sound;
 using UnityEngine;
+using Effect = Assets._Scripts.All.Sound.Effect;
 
 namespace Assets._Scripts.Games.G3Customs
 {

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets._Scripts.All;
 using Assets._Scripts.All.Abstract.Interfaces;
-using Assets._Scripts.All.CrossSerings;
-using Assets._Scripts.All.Service;
+using static Assets._Scripts.All.CrossSerings;
 using Assets._Scripts.All.Sound;
 using Assets._Scripts.All.Sounds;
 using Assets._Scripts.Games.G1Sort;
 using UnityEngine;
+using Effect = Assets._Scripts.All.Sound.Effect;
 
 namespace Assets._Scripts.Games.G3Customs
 {

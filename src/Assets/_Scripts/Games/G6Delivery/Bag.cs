@@ -8,6 +8,7 @@ namespace Assets._Scripts.Games.G6Delivery
     using DG.Tweening;
     using G1Sort;
     using UnityEngine;
+    using Effect = Assets._Scripts.All.Sound.Effect;
 
     /// <summary>
     /// Selectable with double click; the controller handles both drag and double-click placement.

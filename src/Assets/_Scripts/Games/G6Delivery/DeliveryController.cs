@@ -12,6 +12,7 @@ namespace Assets._Scripts.Games.G6Delivery
     using DG.Tweening;
     using UnityEngine;
     using Debug = UnityEngine.Debug;
+    using Effect = Assets._Scripts.All.Sound.Effect;
 
     class DeliveryController : MonoBehaviour
     {

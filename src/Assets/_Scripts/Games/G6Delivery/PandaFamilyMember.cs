@@ -4,6 +4,7 @@ using Assets._Scripts.All;
 using Assets._Scripts.All.Sound;
 using Assets._Scripts.Games.G1Sort;
 using UnityEngine;
+using Effect = Assets._Scripts.All.Sound.Effect;
 
 namespace Assets._Scripts.Games.G6Delivery
 {

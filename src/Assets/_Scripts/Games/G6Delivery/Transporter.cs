@@ -139,7 +139,6 @@ namespace Assets._Scripts.Games.G6Delivery
                 bag.Stop();
                 bag.OnComplete += DropBagFromTransporter;
             }
-            _bagsEnumerator = _bags.GetEnumerator();
             //Evdavio
             foreach (var bagItem in _bags)
             {
@@ -164,6 +163,7 @@ namespace Assets._Scripts.Games.G6Delivery
             // Shuffled after marking, so the marked bags appear at random points in the belt
             // order.
             _bags.Shuffle();
+            _bagsEnumerator = _bags.GetEnumerator();
         }
 
         private void DropBagOnTransporter()

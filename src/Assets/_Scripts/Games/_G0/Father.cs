@@ -11,8 +11,8 @@ namespace Assets._Scripts.Games._G0
         public AudioClip MusicClip;
         private void Start()
         {
-            // Random.Range with ints excludes the upper bound, so Roma itself is never picked.
-            CrossSerings.City = (Citye) Random.Range((int) Citye.Amsterdam, (int) Citye.Roma);
+            // Random.Range with ints excludes the upper bound, so it runs one past the last city.
+            CrossSerings.City = (Citye) Random.Range((int) Citye.Cyprus, (int) Citye.United_Arab_Emirates + 1);
 
             All.Sounds.Music.Play(MusicClip);
             All.Sounds.Music.Volume = 1f;

@@ -1,0 +1,8 @@
+namespace Assets._Scripts.All.Abstract
+{
+    public class SoundPathPair<T>
+    {
+        public T Sound;
+        public string Path;
+    }
+}

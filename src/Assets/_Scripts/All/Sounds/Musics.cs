@@ -1,0 +1,6 @@
+namespace Assets._Scripts.All.Sounds
+{
+    public enum Musics
+    {
+    }
+}
