@@ -24,6 +24,11 @@ namespace Tests
             return Engine.Lines.Contains(line);
         }
 
+        public static bool Sees(string start)
+        {
+            return Engine.Lines.Any(l => l.StartsWith(start));
+        }
+
         public static int Count(string line)
         {
             return Engine.Lines.Count(l => l == line);

@@ -37,7 +37,7 @@ namespace UnityStub
 
         public static void Reset()
         {
-            foreach (var gameObject in Objects.ToList()) MarkDestroyed(gameObject);
+            foreach (var root in Objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(root);
             Objects.Clear();
             Coroutines.Clear();
             Loads.Clear();
@@ -323,7 +323,7 @@ namespace UnityStub
             if ((object) gameObject == null)
             {
                 var component = (Component) obj;
-                if (component is MonoBehaviour && ((MonoBehaviour) component).Awoken) Send(component, "OnDestroy");
+                if (component is MonoBehaviour && ((MonoBehaviour) component).Awoken) Farewell((MonoBehaviour) component);
                 component.gameObject.Components.Remove(component);
                 Coroutines.RemoveAll(c => c.Owner == component);
                 component.IsDestroyed = true;
@@ -331,10 +331,16 @@ namespace UnityStub
             }
             Walk(gameObject.transform, t =>
             {
-                foreach (var mono in t.gameObject.Components.OfType<MonoBehaviour>().Where(m => m.Awoken)) Send(mono, "OnDestroy");
+                foreach (var mono in t.gameObject.Components.OfType<MonoBehaviour>().Where(m => m.Awoken)) Farewell(mono);
             });
             if (gameObject.transform.parent != null) gameObject.transform.parent.Children.Remove(gameObject.transform);
             MarkDestroyed(gameObject);
+        }
+
+        private static void Farewell(MonoBehaviour mono)
+        {
+            if (mono.enabled && mono.gameObject.activeInHierarchy) Send(mono, "OnDisable");
+            Send(mono, "OnDestroy");
         }
 
         private static void MarkDestroyed(GameObject gameObject)
