@@ -1,0 +1,83 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using Assets._Scripts.All;
+using Assets._Scripts.Games.G1Sort;
+using Host;
+using UnityEngine;
+using UnityStub;
+using Xunit;
+using Bag = Assets._Scripts.Games.G6Delivery.Bag;
+using EvdavioFamilyMember = Assets._Scripts.Games.G6Delivery.EvdavioFamilyMember;
+
+namespace Tests
+{
+    public class DeliveryTests
+    {
+        [Fact]
+        public void BagsGoOnlyToTheirOwnersAndAllFourLeadToTheArrival()
+        {
+            Play.Scene("airport_dep");
+            Commands.Execute("drag " + Where(Free(Persons.Father)) + " Mother", "wait 0.1");
+            Assert.True(Play.Saw("[sound] wrong"));
+            Assert.True(Free(Persons.Father).GetComponent<Bag>().IsInTransporter);
+
+            foreach (var person in new[] {Persons.Father, Persons.Mother, Persons.Evdavio, Persons.Henry})
+            {
+                var own = Free(person);
+                var held = Engine.Find("Henry").GetComponent<EvdavioFamilyMember>().Bag;
+                if (person == Persons.Henry && held != null) Commands.Execute("drag " + Where(held.gameObject) + " 0 -2");
+                Commands.Execute("drag " + Where(own) + " " + person, "wait 0.5");
+            }
+            Assert.True(Play.Saw("[anim] Henry take_bag"));
+            Assert.Equal(4, Play.Count("[sound] bag"));
+            Commands.Execute("wait 1");
+            Assert.True(Play.Saw("[scene] airport_arrival"));
+            Play.NoExceptions();
+        }
+
+        [Fact]
+        public void DoubleClickSendsABagToItsOwnerAndMenuLeaves()
+        {
+            Play.Scene("airport_dep");
+            var bag = Free(Persons.Evdavio);
+            Commands.Execute("click " + Where(bag), "click " + Where(bag), "wait 2");
+            Assert.True(Play.Saw("[sound] bag"));
+            Assert.Equal("Evdavio", bag.transform.parent.name);
+            Commands.Execute("click Menu");
+            Assert.True(Play.Saw("[scene] Menu"));
+        }
+
+        [Fact]
+        public void ArrivalPicksACityAndLoadsTheLottery()
+        {
+            CrossSerings.City = (Citye) 99;
+            Play.Scene("airport_arrival", "wait 3");
+            Assert.True(Enum.IsDefined(typeof(Citye), CrossSerings.City));
+            Assert.False(Play.Saw("[scene] Lottery"));
+            Commands.Execute("wait 3");
+            Assert.True(Play.Saw("[anim] Father ticket"));
+            Assert.True(Play.Saw("[scene] Lottery"));
+            Play.NoExceptions();
+        }
+
+        private static GameObject Free(Persons person)
+        {
+            for (var i = 0; i < 240; i++)
+            {
+                var free = Engine.Active().FirstOrDefault(g => g.GetComponent<Bag>() != null && g.GetComponent<Bag>().Persons == person &&
+                    g.GetComponent<BoxCollider>() != null && g.GetComponent<BoxCollider>().enabled && !g.GetComponent<Bag>().IsMove &&
+                    g.transform.position.y < 4.4f);
+                if (free != null) return free;
+                Commands.Execute("wait 0.25");
+            }
+            throw new InvalidOperationException("no free bag of " + person);
+        }
+
+        private static string Where(GameObject bag)
+        {
+            var p = bag.transform.position;
+            return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
+        }
+    }
+}
