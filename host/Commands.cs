@@ -81,8 +81,13 @@ namespace Host
                 var position = " " + (Vector2) gameObject.transform.position;
                 if (text != null) Engine.Print("[look] " + gameObject.name + position + " \"" + text.text + "\"");
                 else if (sprite != null && sprite.enabled && sprite.sprite != null && sprite.color.a > 0)
-                    Engine.Print("[look] " + gameObject.name + position + " " + sprite.sprite.name);
+                    Engine.Print("[look] " + gameObject.name + position + " " + sprite.sprite.name + Alpha(sprite.material));
             }
+        }
+
+        private static string Alpha(Material material)
+        {
+            return material.HasProperty("_Alpha") ? " alpha " + material.GetFloat("_Alpha").ToString("0.00", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         private static Vector3 Point(string[] args, ref int index)

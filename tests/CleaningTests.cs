@@ -20,9 +20,9 @@ namespace Tests
             Assert.InRange(Cleaned(), 0.3f, 0.5f);
             Assert.False(Play.Saw("[scene] LivingRoom"));
 
-            Commands.Execute("drag -3 -0.2 3 -0.2", "drag -3 -0.8 3 -0.8", "wait 1");
+            Commands.Execute("drag -3 -0.2 3 -0.2", "drag -3 -0.8 3 -0.8", "wait 1", "look");
             Assert.True(Cleaned() >= 0.8f);
-            Assert.True(MaskCamera.Instance.IsImageShown);
+            Assert.True(Play.Saw("[look] Dust (0.00, 0.00) Dust alpha 0.00"));
             Commands.Execute("wait 1");
             Assert.True(Play.Saw("[scene] LivingRoom"));
             Play.NoExceptions();
@@ -31,8 +31,8 @@ namespace Tests
         [Fact]
         public void NextRevealsMenuAndTheExitColliderLeave()
         {
-            Play.Scene("Cleaning", "click Next", "wait 1.2");
-            Assert.True(MaskCamera.Instance.IsImageShown);
+            Play.Scene("Cleaning", "click Next", "wait 1.2", "look");
+            Assert.True(Play.Saw("[look] Dust (0.00, 0.00) Dust alpha 0.00"));
             Commands.Execute("wait 1");
             Assert.True(Play.Saw("[scene] LivingRoom"));
 

@@ -24,15 +24,20 @@ namespace Tests
         }
 
         [Fact]
-        public void BundleUnderTheBaseIsDownloadedAndMenuLoads()
+        public void BundleUnderTheBaseIsDownloadedAndItsVoicesSpeakInLivingRoomOnly()
         {
             WriteBundle();
-            Play.Scene("Start", "wait 4");
+            Play.Scene("Start", "wait 4", "click Play", "wait 1", "drag Glasses 0 0");
 
             Assert.True(Play.Saw("[slider] Slider: 1.00"));
             Assert.True(Play.Saw("[scene] Menu"));
-            Assert.NotNull(LoadAssets.Asset);
+            Assert.True(Play.Saw("[sound] pp - At first, it is necessary - en"));
+            Assert.True(Play.Saw("[sound] pp - Put the sunglasses in dad's bag - en"));
             Play.NoExceptions();
+
+            Play.Scene("G1", "drag Glasses 0 0");
+            Assert.True(Play.Saw("[sound] tap_bag"));
+            Assert.False(Play.Saw("[sound] pp - Put the sunglasses in dad's bag - en"));
         }
 
         [Fact]
@@ -54,8 +59,19 @@ namespace Tests
         {
             using (var zip = ZipFile.Open(Path.Combine(_base, "host", "YOUR_FOLDER_ID"), ZipArchiveMode.Create))
             {
-                var entry = zip.CreateEntry("noise.bin");
-                using (var stream = entry.Open()) stream.Write(new byte[40000], 0, 40000);
+                foreach (var voice in new[] {"pp - At first, it is necessary - en", "pp - Put the sunglasses in dad's bag - en"})
+                {
+                    using (var writer = new BinaryWriter(zip.CreateEntry(voice + ".wav").Open()))
+                    {
+                        writer.Write("RIFF".ToCharArray());
+                        writer.Write(36 + 20000);
+                        writer.Write("WAVEfmt ".ToCharArray());
+                        foreach (var field in new[] {16, 0x10001, 8000, 8000, 0x80001}) writer.Write(field);
+                        writer.Write("data".ToCharArray());
+                        writer.Write(20000);
+                        writer.Write(new byte[20000]);
+                    }
+                }
             }
         }
     }

@@ -138,6 +138,11 @@ namespace UnityEngine
             _floats[property] = value;
         }
 
+        public bool HasProperty(string property)
+        {
+            return _floats.ContainsKey(property);
+        }
+
         public float GetFloat(string property)
         {
             float value;
