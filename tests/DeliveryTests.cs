@@ -49,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ArrivalPicksACityAndLoadsTheLottery()
+        public void ArrivalPicksACityAndLoadsTheLotteryUnlessThePlayerLeft()
         {
             CrossSerings.City = (Citye) 99;
             Play.Scene("airport_arrival", "wait 3");
@@ -59,6 +59,11 @@ namespace Tests
             Assert.True(Play.Saw("[anim] Father ticket"));
             Assert.True(Play.Saw("[scene] Lottery"));
             Play.NoExceptions();
+
+            Play.Scene("airport_arrival", "wait 3.5", "click Menu", "wait 3");
+            Assert.True(Play.Saw("[anim] Father ticket"));
+            Assert.True(Play.Saw("[scene] Menu"));
+            Assert.False(Play.Saw("[scene] Lottery"));
         }
 
         private static GameObject Free(Persons person)
