@@ -85,26 +85,39 @@ namespace DG.Tweening
     public static class DOTween
     {
         internal static readonly List<Tween> Playing = new List<Tween>();
+        private static Runner _runner;
 
         public static Sequence Sequence()
         {
-            var sequence = new Sequence();
-            Playing.Add(sequence);
-            return sequence;
+            return (Sequence) Start(new Sequence());
         }
 
         internal static Tween Play(Object target, float duration, Action begin, Action<float> apply)
         {
-            var tween = new Tween {Target = target, Duration = duration, Begin = begin, Apply = apply};
+            return Start(new Tween {Target = target, Duration = duration, Begin = begin, Apply = apply});
+        }
+
+        private static Tween Start(Tween tween)
+        {
+            if (!_runner)
+            {
+                Playing.Clear();
+                var runnerObject = new GameObject("[DOTween]");
+                Object.DontDestroyOnLoad(runnerObject);
+                _runner = runnerObject.AddComponent<Runner>();
+            }
             Playing.Add(tween);
             return tween;
         }
 
-        internal static void Tick(float delta)
+        private class Runner : MonoBehaviour
         {
-            foreach (var tween in Playing.ToList())
+            private void Update()
             {
-                if (tween.Killed || (tween.Target == null && !(tween is Sequence)) || tween.Update(delta)) Playing.Remove(tween);
+                foreach (var tween in Playing.ToList())
+                {
+                    if (tween.Killed || (tween.Target == null && !(tween is Sequence)) || tween.Update(Time.deltaTime)) Playing.Remove(tween);
+                }
             }
         }
     }

@@ -55,7 +55,6 @@ namespace UnityStub
             RenderTexture.active = null;
             Caching.CleanCache();
             WWW.Running.Clear();
-            DG.Tweening.DOTween.Playing.Clear();
             Application.loadedLevel = -1;
             Application.loadedLevelName = string.Empty;
         }
@@ -153,7 +152,6 @@ namespace UnityStub
                 SendAll(camera.gameObject, "OnPostRender");
                 RenderTexture.active = null;
             }
-            DG.Tweening.DOTween.Tick(DeltaTime);
             foreach (var doomed in Doomed.ToList()) DestroyNow(doomed);
             Doomed.Clear();
             var load = Loads.FirstOrDefault(l => l.allowSceneActivation);
