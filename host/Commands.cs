@@ -17,6 +17,7 @@ namespace Host
 
         public static void Start(string scene)
         {
+            CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             Engine.Reset();
             Scenes.Register();
             Engine.LoadLevel(scene);

@@ -65,8 +65,8 @@ namespace Tests
         [Fact]
         public void ExitTextFollowsTheLanguage()
         {
-            Localization.Local = Local.FRA;
             Play.Scene("Menu");
+            Localization.Local = Local.FRA;
             Localization.Local = Local.RUS;
             Localization.Local = Local.ENG;
             Assert.True(Play.Saw("[text] ExitText: Sortie?"));

@@ -1,4 +1,5 @@
 using System.Linq;
+using Assets._Scripts.All;
 using Host;
 using UnityStub;
 using Xunit;
@@ -13,6 +14,11 @@ namespace Tests
     /// </summary>
     internal static class Play
     {
+        static Play()
+        {
+            Localization.Local = Local.ENG;
+        }
+
         public static void Scene(string scene, params string[] commands)
         {
             Commands.Start(scene);
