@@ -76,8 +76,8 @@ namespace Host
             controller.JetAudioSource.clip = AudioClip.Create("jet", 16000, 1, 8000, false);
 
             face.EvdavioFamily = Object("EvdavioFamily", null, -20, -3).transform;
-            foreach (var person in new[] {"Father", "Mother", "Evdavio", "Henry"})
-                Add<Animator>(Sprite(person, face.EvdavioFamily, -20 + Array.IndexOf(Enum.GetNames(typeof(Persons)), person), -3, 80, 160).gameObject);
+            for (var person = 0; person < 4; person++)
+                Add<Animator>(Sprite(((Persons) person).ToString(), face.EvdavioFamily, -20 + person, -3, 80, 160).gameObject);
 
             var exit = Add<Menu.ExitPanel>(Object("ExitPanel"));
             face.ExitPanel = exit;

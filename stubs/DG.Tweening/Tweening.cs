@@ -9,9 +9,7 @@ namespace DG.Tweening
 {
     public enum LoopType
     {
-        Restart,
-        Yoyo,
-        Incremental
+        Restart
     }
 
     public class Tween

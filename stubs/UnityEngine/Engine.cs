@@ -104,8 +104,11 @@ namespace UnityStub
 
         public static GameObject Find(string name)
         {
-            return Active().LastOrDefault(g => g.name == name || (g.GetComponent<SpriteRenderer>() != null &&
-                g.GetComponent<SpriteRenderer>().sprite != null && g.GetComponent<SpriteRenderer>().sprite.name == name));
+            return Active().LastOrDefault(g =>
+            {
+                var renderer = g.GetComponent<SpriteRenderer>();
+                return g.name == name || (renderer != null && renderer.sprite != null && renderer.sprite.name == name);
+            });
         }
 
         public static List<GameObject> Active()
@@ -126,7 +129,7 @@ namespace UnityStub
             WWW.StepAll();
             foreach (var mono in Behaviours().Where(m => !m.Started))
             {
-                if (!Alive(mono) || mono.Started) continue;
+                if (!Alive(mono)) continue;
                 mono.Started = true;
                 Send(mono, "Start");
             }
@@ -248,9 +251,8 @@ namespace UnityStub
             return map[original];
         }
 
-        internal static GameObject Hit(Vector3 screen, Func<Component, bool> filter)
+        internal static GameObject Hit(Vector3 point, Func<Component, bool> filter)
         {
-            var point = Camera.main.ScreenToWorldPoint(screen);
             Component best = null;
             var bestZ = float.MaxValue;
             foreach (var gameObject in Objects.Where(g => g.activeInHierarchy))
@@ -390,11 +392,11 @@ namespace UnityStub
         {
             if (Input.GetMouseButtonDown(0))
             {
-                _pressed = Hit(Input.mousePosition, IsCollider);
+                _pressed = Hit(Camera.main.ScreenToWorldPoint(Input.mousePosition), IsCollider);
                 if (_pressed != null) SendAll(_pressed, "OnMouseDown");
             }
             if (!Input.GetMouseButtonUp(0)) return;
-            var released = Hit(Input.mousePosition, IsCollider);
+            var released = Hit(Camera.main.ScreenToWorldPoint(Input.mousePosition), IsCollider);
             if (_pressed != null && _pressed)
             {
                 SendAll(_pressed, "OnMouseUp");

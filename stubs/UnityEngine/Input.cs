@@ -5,10 +5,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
-        Escape,
-        Space,
-        Return
+        Escape
     }
 
     public enum TouchPhase
@@ -24,7 +21,6 @@ namespace UnityEngine
     {
         public TouchPhase phase;
         public Vector2 position;
-        public int fingerId;
     }
 
     public static class Input
@@ -46,11 +42,6 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key)
-        {
-            return Keys.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
         {
             return Keys.Contains(key);
         }

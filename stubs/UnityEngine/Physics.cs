@@ -77,8 +77,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
-            var screen = Camera.main.WorldToScreenPoint(ray.origin);
-            var hit = Engine.Hit(screen, c => c is Collider && ((Collider) c).enabled);
+            var hit = Engine.Hit(ray.origin, c => c is Collider && ((Collider) c).enabled);
             if (hit == null) return false;
             hitInfo.collider = hit.GetComponent<Collider>();
             hitInfo.point = ray.origin;
@@ -90,8 +89,7 @@ namespace UnityEngine
     {
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            var screen = Camera.main.WorldToScreenPoint(origin);
-            var hit = Engine.Hit(screen, c => c is Collider2D && ((Collider2D) c).enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
+            var hit = Engine.Hit(origin, c => c is Collider2D && ((Collider2D) c).enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
             return hit == null ? new RaycastHit2D() : new RaycastHit2D {collider = hit.GetComponent<Collider2D>(), point = origin};
         }
     }

@@ -86,8 +86,9 @@ namespace UnityEngine
                 if (read > 0) return;
                 Running.Remove(this);
                 _stream.Dispose();
-                Finish(_data.ToArray());
-                Caching.Cache[_key] = _data.ToArray();
+                var data = _data.ToArray();
+                Finish(data);
+                Caching.Cache[_key] = data;
             }
             catch (Exception e)
             {

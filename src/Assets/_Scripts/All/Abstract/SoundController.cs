@@ -52,8 +52,7 @@ namespace Assets._Scripts.All.Abstract
             var total = 0f;
             foreach (var clip in pairs.Select(pair => Load(pair.Path)).Where(clip => clip != null))
             {
-                var next = clip;
-                Feature.Invoke(total, () => Play(next));
+                Feature.Invoke(total, () => Play(clip));
                 total += clip.length;
             }
             return total;
