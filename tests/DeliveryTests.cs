@@ -22,14 +22,18 @@ namespace Tests
             Assert.True(Play.Saw("[sound] wrong"));
             Assert.True(Free(Persons.Father).GetComponent<Bag>().IsInTransporter);
 
+            for (var i = 0; i < 240 && !Play.Saw("[anim] Henry take_bag"); i++) Commands.Execute("wait 0.25");
+            Assert.True(Play.Saw("[anim] Henry take_bag"));
             foreach (var person in new[] {Persons.Father, Persons.Mother, Persons.Evdavio, Persons.Henry})
             {
-                var own = Free(person);
-                var held = Engine.Find("Henry").GetComponent<EvdavioFamilyMember>().Bag;
-                if (person == Persons.Henry && held != null) Commands.Execute("drag " + Where(held.gameObject) + " 0 -2");
-                Commands.Execute("drag " + Where(own) + " " + person, "wait 0.5");
+                // Henry (whose grab is taken back) or the panda may grab a bag at any moment, so a drag they spoil is tried again.
+                var member = Engine.Find(person.ToString()).GetComponent<EvdavioFamilyMember>();
+                for (var tries = 0; tries < 5 && !member.BadIsAdded; tries++)
+                {
+                    if (member.Bag != null) Commands.Execute("wait 0.5", "drag " + Where(member.Bag.gameObject) + " 0 -2");
+                    Commands.Execute("drag " + Where(Free(person)) + " " + person, "wait 0.5");
+                }
             }
-            Assert.True(Play.Saw("[anim] Henry take_bag"));
             Assert.Equal(4, Play.Count("[sound] bag"));
             Commands.Execute("wait 1");
             Assert.True(Play.Saw("[scene] airport_arrival"));

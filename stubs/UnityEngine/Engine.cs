@@ -51,7 +51,7 @@ namespace UnityStub
             QuitRequested = false;
             Input.Clear();
             PlayerPrefs.Values.Clear();
-            UnityEngine.Random.Generator = new System.Random(0);
+            UnityEngine.Random.Generator = new System.Random();
             RenderTexture.active = null;
             Caching.CleanCache();
             WWW.Running.Clear();

@@ -223,7 +223,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        internal static System.Random Generator = new System.Random(0);
+        internal static System.Random Generator = new System.Random();
 
         public static float Range(float min, float max)
         {
