@@ -198,7 +198,12 @@ namespace Host
             var transporter = Add<G6.Transporter>(transporterObject);
             transporter.BagPrefab = prefab;
             transporter.BagSprites = Enumerable.Range(1, 15).Select(i => Art("bag" + i, 130 - (i - 1) % 4 * 10, 90)).ToList();
-            transporter.Marks = Enumerable.Range(0, 4).Select(i => Object("Mark" + i).transform).ToArray();
+            transporter.Marks = Enumerable.Range(0, 4).Select(i =>
+            {
+                var mark = Add<SpriteRenderer>(Object("Mark" + i));
+                mark.sprite = Art("Mark" + (Persons) i, 40, 40);
+                return mark.transform;
+            }).ToArray();
             face.Transporter = transporter;
 
             face.EvdavioFamily = new[]

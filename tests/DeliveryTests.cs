@@ -45,7 +45,9 @@ namespace Tests
         {
             Play.Scene("airport_dep");
             var bag = Free(Persons.Evdavio);
-            Commands.Execute("click " + Where(bag), "click " + Where(bag), "wait 2");
+            Commands.Execute("look");
+            Assert.True(Play.Saw("[look] Mark2 " + (Vector2) bag.transform.position + " MarkEvdavio"));
+            Commands.Execute("click Mark2", "click Mark2", "wait 2");
             Assert.True(Play.Saw("[sound] bag"));
             Assert.Equal("Evdavio", bag.transform.parent.name);
             Commands.Execute("click Menu");
