@@ -9,7 +9,7 @@ namespace Host
 {
     /// <summary>
     /// What a player's taps would make: wait S, click NAME or X Y, drag NAME TO or X1 Y1 X2 Y2,
-    /// key NAME, look. Positions are world points; NAME is an object's or its sprite's name.
+    /// key NAME [S], look. Positions are world points; NAME is an object's or its sprite's name.
     /// </summary>
     public static class Commands
     {
@@ -62,7 +62,7 @@ namespace Host
                     Engine.Release();
                     break;
                 case "key":
-                    Engine.Key((KeyCode) Enum.Parse(typeof(KeyCode), rest[0], true));
+                    Engine.Key((KeyCode) Enum.Parse(typeof(KeyCode), rest[0], true), rest.Length > 1 ? Number(rest[1]) : 0);
                     break;
                 case "look":
                     Look();

@@ -79,7 +79,7 @@ public class Cleaning : BaseController
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ManagerGoogle.Instance.ShowFullscreenBanner();
             Application.LoadLevel("Menu");

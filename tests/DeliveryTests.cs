@@ -50,8 +50,26 @@ namespace Tests
             Commands.Execute("click Mark2", "click Mark2", "wait 2");
             Assert.True(Play.Saw("[sound] bag"));
             Assert.Equal("Evdavio", bag.transform.parent.name);
+            var held = bag.transform.position;
+            Commands.Execute("wait 60");
+            Assert.Equal(held, bag.transform.position);
             Commands.Execute("click Menu");
             Assert.True(Play.Saw("[scene] Menu"));
+        }
+
+        [Fact]
+        public void BagsOnAShortBeltStopAtEachCornerAndComeAroundAgain()
+        {
+            Play.Scene("airport_dep");
+            var bags = Engine.Active().Select(g => g.GetComponent<Bag>()).Where(b => b != null).ToList();
+            for (var i = 0; i < bags.Count; i++)
+            {
+                if (i % 2 == 0) bags[i].TimeLength = 0.29f;
+                else bags[i].TimeDiametr = 0.29f;
+            }
+            Commands.Execute("wait 75");
+            Assert.All(bags, b => Assert.InRange(b.transform.position.y, -3f, 5.2f));
+            Play.NoExceptions();
         }
 
         [Fact]

@@ -72,6 +72,11 @@ namespace Tests
             Assert.True(Play.Saw("[text] ExitText: Sortie?"));
             Assert.True(Play.Saw("[text] ExitText: Выйти?"));
             Assert.True(Play.Saw("[text] ExitText: Exit?"));
+
+            Commands.Execute("click Play", "click Menu", "wait 1");
+            Localization.Local = Local.FRA;
+            Localization.Local = Local.ENG;
+            Assert.Equal(2, Play.Count("[text] ExitText: Sortie?"));
         }
     }
 }

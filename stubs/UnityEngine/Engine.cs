@@ -95,10 +95,12 @@ namespace UnityStub
             Input.Clear();
         }
 
-        public static void Key(KeyCode key)
+        public static void Key(KeyCode key, float seconds)
         {
             Input.Keys.Add(key);
-            Frame();
+            Input.KeyDownFrame = FrameCount + 1;
+            var frames = Math.Max(1, (int) Math.Round(seconds / DeltaTime));
+            for (var i = 0; i < frames && !QuitRequested; i++) Frame();
             Input.Keys.Clear();
         }
 

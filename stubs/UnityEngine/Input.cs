@@ -1,5 +1,6 @@
 // Stand-in for the engine's input (UnityEngine): one finger, seen as the mouse and as touch 0, and keys.
 using System.Collections.Generic;
+using UnityStub;
 
 namespace UnityEngine
 {
@@ -26,6 +27,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+        internal static int KeyDownFrame;
         private static bool _down;
         private static Touch _touch;
 
@@ -44,6 +46,11 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key)
         {
             return Keys.Contains(key);
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return Keys.Contains(key) && Engine.FrameCount == KeyDownFrame;
         }
 
         public static bool GetMouseButtonDown(int button)

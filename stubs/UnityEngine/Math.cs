@@ -217,6 +217,8 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float) Math.Sqrt(f); }
         public static float Pow(float f, float p) { return (float) Math.Pow(f, p); }
         public static float Sin(float f) { return (float) Math.Sin(f); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }

@@ -220,6 +220,11 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.Coroutines.Remove(routine);
+        }
+
         public void StopAllCoroutines()
         {
             Engine.Coroutines.RemoveAll(c => c.Owner == this);

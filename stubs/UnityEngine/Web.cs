@@ -61,6 +61,12 @@ namespace UnityEngine
             return new WWW(url, version);
         }
 
+        public void Dispose()
+        {
+            Running.Remove(this);
+            if (_stream != null) _stream.Dispose();
+        }
+
         internal static void StepAll()
         {
             foreach (var www in Running.ToList()) www.Step();

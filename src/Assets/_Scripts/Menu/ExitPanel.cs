@@ -38,6 +38,11 @@ namespace Assets._Scripts.Menu
             All.Localization.OnLocalizationChange += LocalozateText;
         }
 
+        private void OnDestroy()
+        {
+            All.Localization.OnLocalizationChange -= LocalozateText;
+        }
+
         private void LocalozateText(All.Local local)
         {
             var str = String.Empty;

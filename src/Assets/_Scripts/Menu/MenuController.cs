@@ -115,8 +115,7 @@ namespace Assets._Scripts.Menu
 
         private void Update()
         {
-            // GetKey stays true while the key is held, so this runs every frame of the press.
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 ExitButton_Click();
             }

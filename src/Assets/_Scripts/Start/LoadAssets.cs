@@ -34,12 +34,14 @@ namespace Assets._Scripts.Start
 
       if (_download.error != null)
       {
+        _download.Dispose();
         Caching.CleanCache();
         Panel.ShowPanel();
         yield break;
       }
 
       Asset = _download.assetBundle;
+      _download.Dispose();
       Slider.value = 1;
 
       if (time + 3 > Time.time)

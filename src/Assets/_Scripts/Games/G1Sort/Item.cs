@@ -21,6 +21,8 @@ namespace Assets._Scripts.Games.G1Sort
 
         private BoxCollider _itemCollider;
         private Vector3 _deltaScale;
+        private Vector3 _scale;
+        private Coroutine _scaling;
 
         public Bounds Bounds
         {
@@ -32,6 +34,7 @@ namespace Assets._Scripts.Games.G1Sort
             // Each select or unselect changes the scale by a tenth of the starting scale, e.g. 1.0
             // grows to 1.1 and back.
             _deltaScale = transform.localScale * 0.1f;
+            _scale = transform.localScale;
             _itemCollider = GetComponent<BoxCollider>();
         }
 
@@ -42,16 +45,17 @@ namespace Assets._Scripts.Games.G1Sort
         public void Select()
         {
             Effects.Play(Effect.tap_bag);
-            StartCoroutine(_Select());
+            if (_scaling != null) StopCoroutine(_scaling);
+            _scaling = StartCoroutine(_Select());
             if (Application.loadedLevelName == "LivingRoom")
                 PlayVoice();
         }
 
         private IEnumerator _Select()
         {
-            // The target is taken from the current scale, not the original, so a select that
-            // starts mid-animation adds on top of wherever the scale is.
-            var targetScale = transform.localScale + _deltaScale;
+            // The target is taken from the starting scale, and a select or unselect stops the one
+            // still running, so a quick tap cannot make the two fight or drift.
+            var targetScale = _scale + _deltaScale;
             // Lerp with a frame-scaled factor eases in and never quite arrives, so the loop stops
             // within 0.01 and snaps.
             while (Vector3.Distance(transform.localScale, targetScale) > 0.01f)
@@ -71,7 +75,8 @@ namespace Assets._Scripts.Games.G1Sort
         {
             try
             {
-                StartCoroutine(_UnSelect());
+                if (_scaling != null) StopCoroutine(_scaling);
+                _scaling = StartCoroutine(_UnSelect());
             }
             catch{}
             
@@ -79,7 +84,7 @@ namespace Assets._Scripts.Games.G1Sort
 
         private IEnumerator _UnSelect()
         {
-            var targetScale = transform.localScale - _deltaScale;
+            var targetScale = _scale;
             while (Vector3.Distance(transform.localScale, targetScale) > 0.01f)
             {
                 transform.localScale = Vector3.Lerp(transform.localScale, targetScale, Speed * Time.deltaTime);

@@ -80,7 +80,7 @@ namespace Assets._Scripts.Games.G1Sort
                 Help();
             }
 
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 Application.LoadLevel("Menu");
             }

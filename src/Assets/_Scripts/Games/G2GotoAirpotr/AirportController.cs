@@ -29,7 +29,7 @@ namespace Assets._Scripts.Games.G2GotoAirpotr
 
         private void Update()
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 LoadLevel();
             }

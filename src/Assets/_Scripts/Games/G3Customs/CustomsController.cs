@@ -84,7 +84,7 @@ namespace Assets._Scripts.Games.G3Customs
         {
             _moveItem.MoveItem();
 
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 ManagerGoogle.Instance.ShowFullscreenBanner();
                 Application.LoadLevel("Menu");

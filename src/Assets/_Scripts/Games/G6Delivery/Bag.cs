@@ -213,14 +213,14 @@ namespace Assets._Scripts.Games.G6Delivery
             // (about 6.3 units) takes TimeLength seconds regardless of distance.
             var tKof = Vector2.Distance(dots[1], dots[0])/TimeLength;
             var startTime = Time.time;
-            // Each leg ends when within 0.1 units of its target (squared distance 0.01), and the
-            // position is then snapped onto the corner exactly.
+            // Each leg stops at its target, so a long frame cannot carry the bag past it; the leg
+            // ends within 0.1 units of the target (squared distance 0.01) and snaps onto the corner.
             while (((Vector2) (dots[1] - transform.position)).sqrMagnitude > 0.01f)
             {
                 if (PlayAnim)
                 {
                     transform.position = new Vector3(dots[0].x,
-                        dots[0].y - (tKof*(Time.time - startTime)), Z());
+                        Mathf.Max(dots[1].y, dots[0].y - (tKof*(Time.time - startTime))), Z());
                 }
                 else
                 {
@@ -249,7 +249,7 @@ namespace Assets._Scripts.Games.G6Delivery
                     // The lower half of the circle is taken (negative root), so the bag dips below
                     // the line between the two corners; x advances linearly, so TimeDiametr is the
                     // time to cross the width.
-                    transform.position = new Vector3(x = dots[1].x + tKof*(Time.time - startTime),
+                    transform.position = new Vector3(x = Mathf.Min(dots[2].x, dots[1].x + tKof*(Time.time - startTime)),
                         -Mathf.Sqrt(radiusSqr - Mathf.Pow(x - center.x, 2)) + center.y, Z());
                 }
                 else
@@ -265,7 +265,7 @@ namespace Assets._Scripts.Games.G6Delivery
             {
                 if (PlayAnim)
                 {
-                    transform.position = new Vector3(dots[2].x, dots[2].y + tKof*(Time.time - startTime), Z());
+                    transform.position = new Vector3(dots[2].x, Mathf.Min(dots[3].y, dots[2].y + tKof*(Time.time - startTime)), Z());
                 }
                 else
                 {

@@ -40,7 +40,7 @@ namespace Assets._Scripts.Games.G6Delivery
         private void Update()
         {
             _moveBag.MoveItem();
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 ManagerGoogle.Instance.ShowFullscreenBanner();
                 Application.LoadLevel("Menu");
@@ -88,7 +88,8 @@ namespace Assets._Scripts.Games.G6Delivery
                 if (evdavioFamilyMember.BadIsAdded || evdavioFamilyMember.Bag != null || bag.IsMove ||
                     !bag.IsInTransporter)
                 {
-                    evdavioFamilyMember.Bag.transform.DOPunchRotation(new Vector3(0, 0, 15), 3, 10, 1);
+                    if (evdavioFamilyMember.Bag != null)
+                        evdavioFamilyMember.Bag.transform.DOPunchRotation(new Vector3(0, 0, 15), 3, 10, 1);
                     bag.UnSelect();
                     return;
                 }

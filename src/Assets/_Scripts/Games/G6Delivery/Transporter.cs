@@ -91,7 +91,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
         public void Stop()
         {
-            _isMove = false;
+            _isPlay = false;
         }
 
         public void Play()
@@ -189,7 +189,7 @@ namespace Assets._Scripts.Games.G6Delivery
                 }
                 if (_bagsEnumerator.MoveNext())
                 {
-                    if (_bagsEnumerator.Current.IsInTransporter)
+                    if (_bagsEnumerator.Current.IsInTransporter && !_bagsOnScen.Contains(_bagsEnumerator.Current))
                     {
                         return _bagsEnumerator.Current;
                     }
