@@ -99,8 +99,7 @@ namespace UnityStub
         {
             Input.Keys.Add(key);
             Input.KeyDownFrame = FrameCount + 1;
-            var frames = Math.Max(1, (int) Math.Round(seconds / DeltaTime));
-            for (var i = 0; i < frames && !QuitRequested; i++) Frame();
+            Run(Math.Max(seconds, DeltaTime));
             Input.Keys.Clear();
         }
 
