@@ -21,7 +21,7 @@ namespace Assets._Scripts.Games.G3Customs
             Animator.enabled = true;
         }
 
-        public void DroppBag()
+        public void DropFromBag()
         {
             Feature.MoveTowardsTo(transform, floor, 5f, (() => StartCoroutine(_Run())));
         }

@@ -49,7 +49,7 @@ namespace Assets._Scripts.Games.G3Customs
 
             // Each finished quest starts the next; when none are left NewLevel runs the win
             // coroutine.
-            Interface.Transporter.OnQuestComplited += NewLevel;
+            Interface.Transporter.OnQuestCompleted += NewLevel;
 
 			GoogleAnalytics.Instance.LogScreen("G3Customs");
         }
@@ -66,7 +66,7 @@ namespace Assets._Scripts.Games.G3Customs
                 var quest = _questsEnumerator.Current;
                 // The officer gets the quest only after the family's intro for that bag shape
                 // ends.
-                Interface.PeppasFamily.SatrtInit(quest.Shape, () => Interface.Officer.InitQuest(quest));
+                Interface.PeppasFamily.StartInit(quest.Shape, () => Interface.Officer.InitQuest(quest));
             }
             else
             {
@@ -103,7 +103,7 @@ namespace Assets._Scripts.Games.G3Customs
             Quests.Shuffle();
             // After shuffling, the last quest is the one with the bug, so the bug always comes in
             // the final round.
-            Quests.Last().IsBuged = true;
+            Quests.Last().IsBugged = true;
         }
 
         private void InitMoveItem()

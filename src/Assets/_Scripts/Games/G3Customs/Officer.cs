@@ -33,12 +33,12 @@ namespace Assets._Scripts.Games.G3Customs
                 _items.Add(item);
             }
 
-            if (!quest.IsBuged) return;
+            if (!quest.IsBugged) return;
             VoiceController.Play(Voices.mpAhaIfoundAtowaway);
             Bug.gameObject.SetActive(true);
             Bug.transform.position = Bag.transform.position;
             Bug.InitBug();
-            Bug.DroppBag();
+            Bug.DropFromBag();
         }
 
         public bool PutItem(Item item)

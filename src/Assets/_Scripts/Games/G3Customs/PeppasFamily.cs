@@ -19,7 +19,7 @@ namespace Assets._Scripts.Games.G3Customs
             _start = Bag.transform.position;
         }
 
-        public void SatrtInit(CrossSerings.CrossBags.Shape shape, Action onScanner)
+        public void StartInit(CrossSerings.CrossBags.Shape shape, Action onScanner)
         {
             Bag.sprite = shape.Sprite;
             Bag.transform.position = _start;

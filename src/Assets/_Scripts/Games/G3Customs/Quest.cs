@@ -13,6 +13,6 @@ namespace Assets._Scripts.Games.G3Customs
         }
 
         public CrossSerings.CrossBags.Shape Shape { get; private set; }
-        public bool IsBuged { get; set; }
+        public bool IsBugged { get; set; }
     }
 }

@@ -12,14 +12,14 @@ namespace Assets._Scripts.Games.G3Customs
         public Transform Exit;
         public float Speed = 5;
 
-        public event Action OnQuestComplited;
+        public event Action OnQuestCompleted;
 
         public void CarryAway(Transform bag)
         {
             All.Sound.Effects.Play(All.Sound.Effect.transporter_loop);
             Feature.MoveTowardsTo(bag, Exit.position, Speed, () =>
             {
-                if (OnQuestComplited != null) OnQuestComplited();
+                if (OnQuestCompleted != null) OnQuestCompleted();
             });
         }
     }
