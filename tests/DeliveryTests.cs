@@ -28,7 +28,7 @@ namespace Tests
             {
                 // Henry (whose grab is taken back) or the panda may grab a bag at any moment, so a drag they spoil is tried again.
                 var member = Engine.Find(person.ToString()).GetComponent<EvdavioFamilyMember>();
-                for (var tries = 0; tries < 5 && !member.BadIsAdded; tries++)
+                for (var tries = 0; tries < 5 && !member.BagIsAdded; tries++)
                 {
                     if (member.Bag != null) Commands.Execute("wait 0.5", "drag " + Where(member.Bag.gameObject) + " 0 -2");
                     Commands.Execute("drag " + Where(Free(person)) + " " + person, "wait 0.5");

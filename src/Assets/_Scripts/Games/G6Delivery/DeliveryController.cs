@@ -65,7 +65,7 @@ namespace Assets._Scripts.Games.G6Delivery
                 else
                 {
                     Effects.Play(Effect.bag);
-                    var count = Interface.EvdavioFamily.Count(member => member.BadIsAdded);
+                    var count = Interface.EvdavioFamily.Count(member => member.BagIsAdded);
                      // Win triggers only once every family member has a bag.
                      if (count == Interface.EvdavioFamily.Length)
                      {
@@ -85,7 +85,7 @@ namespace Assets._Scripts.Games.G6Delivery
                 var evdavioFamilyMember = Interface.EvdavioFamily.Single(pm => pm.Persons == bag.Persons);
                 // A bag is refused if its owner already has one, or if it is moving or no longer
                 // on the belt.
-                if (evdavioFamilyMember.BadIsAdded || evdavioFamilyMember.Bag != null || bag.IsMove ||
+                if (evdavioFamilyMember.BagIsAdded || evdavioFamilyMember.Bag != null || bag.IsMove ||
                     !bag.IsInTransporter)
                 {
                     if (evdavioFamilyMember.Bag != null)

@@ -17,7 +17,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
         Animator _animator;
 
-        public bool BadIsAdded
+        public bool BagIsAdded
         {
             get;
             private set;
@@ -47,7 +47,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
             this.Bag = bag;
             // Nothing here clears this flag, so AddBag accepts at most one bag per member.
-            BadIsAdded = true;
+            BagIsAdded = true;
 
             bag.Stop();
             bag.IsPlay = false;
@@ -69,7 +69,7 @@ namespace Assets._Scripts.Games.G6Delivery
         /// </summary>
         /// <returns>1- add | 0 - can add | -1 - fail</returns>
         /// <param name="bag">Bag.</param>
-        public int Cab(Bag bag)
+        public int TryAddBag(Bag bag)
         {
             // AddBag runs first. A success sets Bag, which turns CanAdd false, so added must be
             // checked before can.
@@ -88,7 +88,7 @@ namespace Assets._Scripts.Games.G6Delivery
         private bool CanAdd(Bag bag)
         {
             // Distance is measured in the XY plane only, under 2 world units.
-            return Vector2.Distance(bag.transform.position, transform.position) < 2 && !BadIsAdded && Bag == null;
+            return Vector2.Distance(bag.transform.position, transform.position) < 2 && !BagIsAdded && Bag == null;
         }
 
         IEnumerator _HenryIntellect()

@@ -12,14 +12,14 @@ namespace Assets._Scripts.Games.G6Delivery
 
         public bool CanAddBag(Bag bag)
         {
-            // Cab returns 1 for a match; if every member returns nonzero the bag just goes back to
-            // the belt, while any 0 counts as a wrong pick and gets the error feedback.
-            if (EvdavioFamily.Any(evdavioFamilyMember => evdavioFamilyMember.Cab(bag) == 1))
+            // TryAddBag returns 1 for a match; if every member returns nonzero the bag just goes back
+            // to the belt, while any 0 counts as a wrong pick and gets the error feedback.
+            if (EvdavioFamily.Any(evdavioFamilyMember => evdavioFamilyMember.TryAddBag(bag) == 1))
             {
                 print(1);
                 return true;
             }
-           if (EvdavioFamily.All(evdavioFamilyMember => evdavioFamilyMember.Cab(bag) != 0))
+           if (EvdavioFamily.All(evdavioFamilyMember => evdavioFamilyMember.TryAddBag(bag) != 0))
                 {
                     Effects.Play(Effect.back_bag);
                     return false;

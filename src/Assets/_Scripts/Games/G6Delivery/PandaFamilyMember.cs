@@ -21,7 +21,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
         void Start()
         {
-            StartCoroutine(this._PandaInellect());
+            StartCoroutine(this._PandaIntellect());
         }
 
         void OnDestroy()
@@ -29,7 +29,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
         }
 
-        IEnumerator _PandaInellect()
+        IEnumerator _PandaIntellect()
         {
             while (true)
             {

@@ -14,7 +14,7 @@ namespace Assets._Scripts.Games.G6Delivery
         public GameObject BagPrefab;
         public Transform[] Marks;
         private List<Bag> _bags;
-        private List<Bag> _bagsOnScen;
+        private List<Bag> _bagsOnScene;
         private float _trackPartWidth;
         private Transform _bagsTransform;
         private IEnumerator<Bag> _bagsEnumerator;
@@ -39,12 +39,12 @@ namespace Assets._Scripts.Games.G6Delivery
         {
             // Picks the first unmarked bag on the belt within 3 units; the marked-bag lookup below
             // uses a tighter 2.2 unit radius.
-            var bag = _bagsOnScen
+            var bag = _bagsOnScene
                 .FirstOrDefault(b => Vector2.Distance(pos, b.transform.position) < 3 && b.Persons == Persons.Null && b.IsInTransporter);
 
             if (bag != null)
             {
-                _bagsOnScen.Remove(bag);
+                _bagsOnScene.Remove(bag);
                 bag.Stop();
             }
             return bag;
@@ -52,12 +52,12 @@ namespace Assets._Scripts.Games.G6Delivery
 
         public Bag GetPeppasBag(Vector3 pos)
         {
-            var bag = _bagsOnScen
+            var bag = _bagsOnScene
                 .FirstOrDefault(b => Vector2.Distance(pos, b.transform.position) < 2.2f && b.IsInTransporter);
 
             if (bag != null)
             {
-                _bagsOnScen.Remove(bag);
+                _bagsOnScene.Remove(bag);
                 bag.Stop();
             }
             return bag;
@@ -65,7 +65,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
         public void GetBag(Bag bag)
         {
-            _bagsOnScen.Remove(bag);
+            _bagsOnScene.Remove(bag);
             bag.transform.parent = null;
             bag.IsInTransporter = false;
         }
@@ -77,9 +77,9 @@ namespace Assets._Scripts.Games.G6Delivery
             {
                 return;
             }
-            if (!_bagsOnScen.Contains(bag))
+            if (!_bagsOnScene.Contains(bag))
             {
-                _bagsOnScen.Add(bag);
+                _bagsOnScene.Add(bag);
             }
             bag.IsInTransporter = true;
             bag.transform.parent = _bagsTransform;
@@ -104,7 +104,7 @@ namespace Assets._Scripts.Games.G6Delivery
         public void DropBagFromTransporter(Bag bag)
         {
             bag.Stop();
-            _bagsOnScen.Remove(bag);
+            _bagsOnScene.Remove(bag);
         }
 
         private Transform GetCloserTape(Bag bag)
@@ -117,8 +117,8 @@ namespace Assets._Scripts.Games.G6Delivery
         {
             _bagsTransform = transform.FindChild("Track");
             _bags = new List<Bag>();
-            _bagsOnScen = new List<Bag>();
-            var length = 0;
+            _bagsOnScene = new List<Bag>();
+            var sizeIndex = 0;
             foreach (var sprite in BagSprites)
             {
                 var gObj = Instantiate(BagPrefab) as GameObject;
@@ -127,10 +127,10 @@ namespace Assets._Scripts.Games.G6Delivery
                 var bag = gObj.GetComponent<Bag>();
                 // SizeIndex cycles 0, 1, 2, 3, 0 … in sprite order, matching the outline sprite
                 // sets.
-                bag.SizeIndex = length++;
-                if (length == 4)
+                bag.SizeIndex = sizeIndex++;
+                if (sizeIndex == 4)
                 {
-                    length = 0;
+                    sizeIndex = 0;
                 }
                 bag.SpriteRenderer.sprite = sprite;
                 _bags.Add(bag);
@@ -173,7 +173,7 @@ namespace Assets._Scripts.Games.G6Delivery
             {
                 return;
             }
-            _bagsOnScen.Add(bag);
+            _bagsOnScene.Add(bag);
             bag.Play();
         }
 
@@ -183,13 +183,13 @@ namespace Assets._Scripts.Games.G6Delivery
             {
                 // Returns null when no belt bag is waiting to be dropped; without this check the
                 // loop would never end once every bag is on screen.
-                if (_bags.Count(bag => bag.IsInTransporter && !_bagsOnScen.Contains(bag)) == 0)
+                if (_bags.Count(bag => bag.IsInTransporter && !_bagsOnScene.Contains(bag)) == 0)
                 {
                     return null;
                 }
                 if (_bagsEnumerator.MoveNext())
                 {
-                    if (_bagsEnumerator.Current.IsInTransporter && !_bagsOnScen.Contains(_bagsEnumerator.Current))
+                    if (_bagsEnumerator.Current.IsInTransporter && !_bagsOnScene.Contains(_bagsEnumerator.Current))
                     {
                         return _bagsEnumerator.Current;
                     }
