@@ -146,7 +146,7 @@ namespace Host
             for (var person = 0; person < 4; person++)
             {
                 if (CrossSerings.CrossBags.GetBagShape((Persons) person) != null) continue;
-                var shape = CrossSerings.CrossBags.InitBugShape((Persons) person);
+                var shape = CrossSerings.CrossBags.InitBagShape((Persons) person);
                 shape.Sprite = Art("Bag" + (Persons) person, 200, 150);
                 shape.Items.AddRange(PackedItems[person]);
             }

@@ -36,7 +36,7 @@ namespace Tests
         public void ItemDroppedOffTheBagGoesBackAndMenuLeaves()
         {
             CrossSerings.CrossBags.Clear();
-            for (var person = 0; person < 4; person++) CrossSerings.CrossBags.InitBugShape((Persons) person).Items.Add(Items.Passports);
+            for (var person = 0; person < 4; person++) CrossSerings.CrossBags.InitBagShape((Persons) person).Items.Add(Items.Passports);
             Play.Scene("X-ray");
             WaitForItems();
             Commands.Execute("drag Passports 3 3", "wait 3", "look");

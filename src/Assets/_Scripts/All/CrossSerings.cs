@@ -21,7 +21,7 @@ namespace Assets._Scripts.All
                 Shapes.Clear();
             }
 
-            public static Shape InitBugShape(Persons person)
+            public static Shape InitBagShape(Persons person)
             {
                 var shape = new Shape();
                 Shapes[person] = shape;

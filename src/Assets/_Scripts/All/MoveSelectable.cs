@@ -6,7 +6,7 @@ namespace Assets._Scripts.All
 {
     /// <summary>
     /// Drags a T pressed through its 3D collider with the finger, keeping its z; where T is marked
-    /// [Selectable(DoubleCkicked = true)], a second press on it soon after is a double click instead.
+    /// [Selectable(DoubleClicked = true)], a second press on it soon after is a double click instead.
     /// </summary>
     public class MoveSelectable<T> where T : MonoBehaviour, ISelectable
     {
@@ -70,7 +70,7 @@ namespace Assets._Scripts.All
         private static bool IsDoubleClicked()
         {
             var attributes = typeof(T).GetCustomAttributes(typeof(SelectableAttribute), true);
-            return attributes.Length > 0 && ((SelectableAttribute) attributes[0]).DoubleCkicked;
+            return attributes.Length > 0 && ((SelectableAttribute) attributes[0]).DoubleClicked;
         }
     }
 }

@@ -5,6 +5,6 @@ namespace Assets._Scripts.All
     [AttributeUsage(AttributeTargets.Class)]
     public class SelectableAttribute : Attribute
     {
-        public bool DoubleCkicked;
+        public bool DoubleClicked;
     }
 }

@@ -32,18 +32,18 @@ namespace Assets._Scripts.Menu
             OkButton.OnClick += () => { All.Sound.Effects.Play(All.Sound.Effect.other_button); };
             CancelButton.OnClick += () => { All.Sound.Effects.Play(All.Sound.Effect.other_button); };
 
-            LocalozateText(All.Localization.Local);
+            LocalizeText(All.Localization.Local);
 
             // Keeps the label in step when the language changes after Start.
-            All.Localization.OnLocalizationChange += LocalozateText;
+            All.Localization.OnLocalizationChange += LocalizeText;
         }
 
         private void OnDestroy()
         {
-            All.Localization.OnLocalizationChange -= LocalozateText;
+            All.Localization.OnLocalizationChange -= LocalizeText;
         }
 
-        private void LocalozateText(All.Local local)
+        private void LocalizeText(All.Local local)
         {
             var str = String.Empty;
 

@@ -72,7 +72,7 @@ namespace Assets._Scripts.Menu
             // the camera arrives.
             Feature.MoveTowardsTo(Interface.Camera.transform, new Vector3(0, 0, -10), Speed - Speed / 2.5f, delegate
             {
-                RateUs.Instance.ShowRateWhithDelay();
+                RateUs.Instance.ShowRateWithDelay();
                 Feature.LerpTo(LeftButtons, leftPos, 3f, 0.002f, null);
                 Feature.LerpTo(Right.transform, rightPos, 3f, 0.002f,delegate
                 {

@@ -40,7 +40,7 @@ namespace Assets._Scripts.Menu
             Text.text = local == Local.RUS ? "Вам нравится игра? Оцените её!" : "Do you like the game? Rate it!";
         }
 
-        public void ShowRateWhithDelay()
+        public void ShowRateWithDelay()
         {
             if (PlayerPrefs.GetInt(RatedKey) == 1) return;
             StartCoroutine(_ShowRate());

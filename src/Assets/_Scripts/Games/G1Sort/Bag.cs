@@ -15,7 +15,7 @@ namespace Assets._Scripts.Games.G1Sort
         {
             // The bag shape is taken from CrossSerings for this Person, and the object survives
             // scene loads.
-            _shape = CrossSerings.CrossBags.InitBugShape(Person);
+            _shape = CrossSerings.CrossBags.InitBagShape(Person);
             DontDestroyOnLoad(this);
         }
 

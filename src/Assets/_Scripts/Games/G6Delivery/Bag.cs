@@ -13,7 +13,7 @@ namespace Assets._Scripts.Games.G6Delivery
     /// <summary>
     /// Selectable with double click; the controller handles both drag and double-click placement.
     /// </summary>
-    [Selectable(DoubleCkicked = true)]
+    [Selectable(DoubleClicked = true)]
     public class Bag : MonoBehaviour, ISelectable
     {
         public Persons Persons;
