@@ -157,8 +157,7 @@ public class InputManager : MonoBehaviour
         // With no touches the phase stays Began, so the focused pass is skipped on frames without
         // touch.
         var phase = TouchPhase.Began;
-        Vector3 cameraPoint;
-        cameraPoint = new Vector3();
+        var cameraPoint = new Vector3();
         if (Input.touchCount > 0)
         {
             var touch = Input.GetTouch(0);

@@ -54,8 +54,7 @@ namespace Assets._Scripts.Games.G6Delivery
             _moveBag.OnMouseButtonDown += bag => Interface.Transporter.GetBag(bag);
             // Pulls the dragged bag toward the camera so it draws above the other bags.
             _moveBag.OnMouseButton += bag => bag.transform.position += new Vector3(0, 0, -9);
-            Action<Bag> onMouseButtonUp = null;
-            onMouseButtonUp = bag =>
+            Action<Bag> onMouseButtonUp = bag =>
             {
                 Debug.Log("OnMouseButtonUp");
                 if (!Interface.CanAddBag(bag))

@@ -59,7 +59,7 @@ namespace Assets._Scripts.Games.G6Delivery
             bag.transform.position = new Vector3(bag.transform.position.x, bag.transform.position.y);
             // Target is extents.y + 0.1 above the member and 0.01 nearer the camera: extents.y 0.4
             // lifts it 0.5.
-            Feature.MoveTowardsTo(bag.transform, transform.position + new Vector3(0, bag.SpriteRenderer.sprite.bounds.extents.y + 0.1f, 0.01f * -1), 2f, null);
+            Feature.MoveTowardsTo(bag.transform, transform.position + new Vector3(0, bag.SpriteRenderer.sprite.bounds.extents.y + 0.1f, -0.01f), 2f, null);
 
             return true;
         }

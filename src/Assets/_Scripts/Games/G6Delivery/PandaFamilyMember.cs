@@ -55,7 +55,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
                 _animator.Play(AnimState.take_bag.ToString());
 
-                (bag.GetComponent<BoxCollider>()).enabled = false;
+                bag.GetComponent<BoxCollider>().enabled = false;
 
                 var offset = bag.GetComponent<SpriteRenderer>().sprite.bounds.extents;
                 // Flipping y makes the target half a width left and half a height above this
@@ -64,7 +64,7 @@ namespace Assets._Scripts.Games.G6Delivery
 
                 Feature.MoveTowardsTo (bag.transform, this.transform.position - offset, 7, () => {
                     bag.IsMove = false;
-                    (bag.GetComponent<BoxCollider>()).enabled = true;
+                    bag.GetComponent<BoxCollider>().enabled = true;
                 });
             }
         }
